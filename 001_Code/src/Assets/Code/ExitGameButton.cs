@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ExitGameButton : MonoBehaviour
+{
+    public void ExitGame()
+    {
+        Application.Quit();
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class RestartButton : MonoBehaviour
+{
+    public void RestartGame()
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Game");
+    }
+
+
+}

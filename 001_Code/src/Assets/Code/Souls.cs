@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+public class Souls : MonoBehaviour
+{
+    public int ammount = 50;
+
+}
