@@ -85,6 +85,16 @@ public class PlayerCharacterController : MonoBehaviour
         {
             WorldUI.instance.Hide();
         }
+
+        foreach (var obj in newTile.objects)
+        {
+            Souls soulsObject = obj.GetComponent<Souls>();
+            if (soulsObject)
+            {
+                souls += soulsObject.ammount;
+                Destroy(soulsObject.gameObject);
+            }
+        }
     }
     public void GoToOwnPosition()
     {

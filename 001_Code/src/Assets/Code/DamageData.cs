@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DamageData : MonoBehaviour
+{
+    public int damage = 10;
+}

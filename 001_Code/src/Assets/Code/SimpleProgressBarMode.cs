@@ -1,0 +1,5 @@
+public enum SimpleProgressBarMode
+{
+    WIDTH,
+    RADIAL
+}

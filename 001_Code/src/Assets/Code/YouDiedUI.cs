@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class YouDiedUI : MonoBehaviour
+{
+    public void Show()
+    {
+        gameObject.SetActive(true);
+    }
+}
