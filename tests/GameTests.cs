@@ -90,6 +90,12 @@ public class GameTests
         Assert.Equal(1, health.barChangeVal);
         health.Set(float.NaN);
         Assert.Equal(0, health.barVal);
+        health.m_barChange = null;
+        health.m_radialBarChange = null;
+        health.enabled = false;
+        health.enabled = true;
+        health.Set(0.5f);
+        Assert.Equal(0.5f, health.barVal);
     }
 
     [Fact]

@@ -49,6 +49,8 @@ public class SimpleProgressBar : MonoBehaviour
                 m_dir = 1;
                 if (m_havebarChange)
                     SetBarChangeVal(prc);
+                else
+                    SetBarVal(prc);
             }
         }
         m_oldPrc = prc;
