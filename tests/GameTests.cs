@@ -9,7 +9,7 @@ public class GameTests
 
     public GameTests()
     {
-        MouseOverUI.FLAG = false;
+        MouseOverUI.s_mouseOver = false;
         Input.mousePosition = default;
         Program.Start();
     }

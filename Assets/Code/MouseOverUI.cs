@@ -3,14 +3,14 @@ using UnityEngine.UI;
 
 public class MouseOverUI : MonoBehaviour
 {
-    public static bool FLAG;
+    public static bool s_mouseOver;
 
     public void MouseOver()
     {
-        FLAG = true;
+        s_mouseOver = true;
     }
     public void MouseOut()
     {
-        FLAG = false;
+        s_mouseOver = false;
     }
 }

@@ -45,13 +45,13 @@ public class PlayerCharacterController : MonoBehaviour
         switch (m_actionType)
         {
             case ActionType.MOVE:
-                if (Input.GetMouseButtonDown(0) && m_character && ScreenTileRaycaster.instance.selectedTile && !MouseOverUI.FLAG)
+                if (Input.GetMouseButtonDown(0) && m_character && ScreenTileRaycaster.instance.selectedTile && !MouseOverUI.s_mouseOver)
                 {
                     m_character.GoTo(ScreenTileRaycaster.instance.selectedTile.tileCenter);
                 }
                 break;
             case ActionType.MELEE_ATTACK:
-                if (Input.GetMouseButtonDown(0) && m_character && ScreenTileRaycaster.instance.selectedTile && !MouseOverUI.FLAG)
+                if (Input.GetMouseButtonDown(0) && m_character && ScreenTileRaycaster.instance.selectedTile && !MouseOverUI.s_mouseOver)
                 {
                     if (m_selectedTiles.Contains(ScreenTileRaycaster.instance.selectedTile))
                     {

@@ -8,12 +8,12 @@ public class SimpleButton : MonoBehaviour
     [SerializeField]     private Image m_image;
     public void MouseOver()
     {
-        MouseOverUI.FLAG = true;
+        MouseOverUI.s_mouseOver = true;
         m_image.color = overColor;
     }    
     public void MouseOut()
     {
-        MouseOverUI.FLAG = false;
+        MouseOverUI.s_mouseOver = false;
         m_image.color = color;
     }
 
